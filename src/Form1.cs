@@ -90,8 +90,8 @@ namespace 单机版扫雷
                     lb.BorderStyle = BorderStyle.Fixed3D;
                     this.Controls.Add(lb);
                     labels[i, j] = lb;
-                    // labels2 is filled column by column, so index i is cell (i / 20, i % 20).
-                    labels2[indexOfLable] = lb;
+                    // labelsInOrder is filled column by column, so index i is cell (i / 20, i % 20).
+                    labelsInOrder[indexOfLable] = lb;
                     indexOfLable++;
                 }
             }
@@ -101,13 +101,13 @@ namespace 单机版扫雷
                 {
                     // The label's Image is the only mine marker; every mine check tests it against
                     // null.
-                    labels2[i].Image = Properties.Resources.标准地雷;
+                    labelsInOrder[i].Image = Properties.Resources.标准地雷;
                 }
             }
         }
 
         private Label[,] labels = new Label[20, 20];
-        private Label[] labels2 = new Label[400];
+        private Label[] labelsInOrder = new Label[400];
 
         private Button[,] buttons = new Button[20, 20];
         private int indexOfLable = 0;
@@ -115,7 +115,7 @@ namespace 单机版扫雷
         private int x = 0;
         private int y = 0;
         private int num = 0;
-        private int temp2 = 0;
+        private int nonMineCount = 0;
 
 
         /// <summary>
@@ -158,10 +158,10 @@ namespace 单机版扫雷
                     // The tag holds the cell's Point until its first visit here. Setting it to 0
                     // marks the cell visited, which keeps the flood from entering the same cell
                     // again and recursing without end.
-                    string temp = buttons[x, y].Tag.ToString();
+                    string oldTag = buttons[x, y].Tag.ToString();
                     buttons[x, y].Tag = 0;
 
-                    if (labels[x, y].Image == null && temp != "0")
+                    if (labels[x, y].Image == null && oldTag != "0")
                     {
                         // Walks the eight neighbours as a ring, starting right of the cell and
                         // ending at (x+1, y-1), removing every non-mine cover on the way.
@@ -181,7 +181,7 @@ namespace 单机版扫雷
                         RemoveButton(x, y);
                         x++;
                         RemoveButton(x, y);
-                        if (temp != "0")
+                        if (oldTag != "0")
                         {
                             num = 0;
                             // Receives the ring's last position, (x+1, y-1). Recursion's own walk
@@ -260,105 +260,105 @@ namespace 单机版扫雷
             // Positions off the grid count as non-mine, so an edge cell still reaches 8 when no
             // mine is near. Example: a corner cell has 5 off-grid positions; with 2 safe
             // neighbours and 1 mine it returns 7, shown as 1.
-            temp2 = 0;
+            nonMineCount = 0;
 
             x += 1;
             if (x < Xcount && x >= 0 && y >= 0 && y < Ycount)
             {
                 if (labels[x, y].Image == null)
                 {
-                    temp2++;
+                    nonMineCount++;
                 }
             }
             else
             {
-                temp2++;
+                nonMineCount++;
             }
             y += 1;
             if (x < Xcount && x >= 0 && y >= 0 && y < Ycount)
             {
                 if (labels[x, y].Image == null)
                 {
-                    temp2++;
+                    nonMineCount++;
                 }
             }
             else
             {
-                temp2++;
+                nonMineCount++;
             }
             x -= 1;
             if (x < Xcount && x >= 0 && y >= 0 && y < Ycount)
             {
                 if (labels[x, y].Image == null)
                 {
-                    temp2++;
+                    nonMineCount++;
                 }
             }
             else
             {
-                temp2++;
+                nonMineCount++;
             }
             x -= 1;
             if (x < Xcount && x >= 0 && y >= 0 && y < Ycount)
             {
                 if (labels[x, y].Image == null)
                 {
-                    temp2++;
+                    nonMineCount++;
                 }
             }
             else
             {
-                temp2++;
+                nonMineCount++;
             }
             y -= 1;
             if (x < Xcount && x >= 0 && y >= 0 && y < Ycount)
             {
                 if (labels[x, y].Image == null)
                 {
-                    temp2++;
+                    nonMineCount++;
                 }
             }
             else
             {
-                temp2++;
+                nonMineCount++;
             }
             y -= 1;
             if (x < Xcount && x >= 0 && y >= 0 && y < Ycount)
             {
                 if (labels[x, y].Image == null)
                 {
-                    temp2++;
+                    nonMineCount++;
                 }
             }
             else
             {
-                temp2++;
+                nonMineCount++;
             }
             x += 1;
             if (x < Xcount && x >= 0 && y >= 0 && y < Ycount)
             {
                 if (labels[x, y].Image == null)
                 {
-                    temp2++;
+                    nonMineCount++;
                 }
             }
             else
             {
-                temp2++;
+                nonMineCount++;
             }
             x += 1;
             if (x < Xcount && x >= 0 && y >= 0 && y < Ycount)
             {
                 if (labels[x, y].Image == null)
                 {
-                    temp2++;
+                    nonMineCount++;
                 }
             }
             else
             {
-                temp2++;
+                nonMineCount++;
             }
-            return temp2;
+            return nonMineCount;
         }
 
         /// <summary>
@@ -367,10 +367,10 @@ namespace 单机版扫雷
         public void ReStart()
         {
             // Clearing also removes the restart button, so InitializeComponent runs again to
-            // recreate it. indexOfLable must be back at 0 before CreateLable refills labels2.
+            // recreate it. indexOfLable must be back at 0 before CreateLable refills labelsInOrder.
             this.Controls.Clear();
             this.InitializeComponent();
-            temp2 = 0;
+            nonMineCount = 0;
             x = 0;
             y = 0;
             indexOfLable = 0;
