@@ -23,9 +23,9 @@ namespace 单机版扫雷
         /// </summary>
         private void AddButton()
         {
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < Xcount; i++)
             {
-                for (int j = 0; j < 20; j++)
+                for (int j = 0; j < Ycount; j++)
                 {
                     // Buttons are added before the labels at the same positions, so they stay
                     // above them in z-order and hide each cell until removed.
@@ -80,9 +80,9 @@ namespace 单机版扫雷
                 // with chance 39/399. The mine total varies per game, about 39 on average.
                 nums[i] = r.Next(1, 400);
             }
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < Xcount; i++)
             {
-                for (int j = 0; j < 20; j++)
+                for (int j = 0; j < Ycount; j++)
                 {
                     Label lb = new Label();
                     lb.Location = new Point(i * 30, 30 * j);
@@ -106,10 +106,10 @@ namespace 单机版扫雷
             }
         }
 
-        private Label[,] labels = new Label[20, 20];
+        private Label[,] labels = new Label[Xcount, Ycount];
         private Label[] labelsInOrder = new Label[400];
 
-        private Button[,] buttons = new Button[20, 20];
+        private Button[,] buttons = new Button[Xcount, Ycount];
         private int indexOfLable = 0;
 
         private int x = 0;
@@ -146,7 +146,7 @@ namespace 单机版扫雷
         /// <param name="y"></param>
         private void CheckLable(int x, int y)
         {
-            if (x < Xcount && x >= 0 && y >= 0 && y < 20)
+            if (x < Xcount && x >= 0 && y >= 0 && y < Ycount)
             {
                 num = 0;
                 num = GetCount(x, y);
