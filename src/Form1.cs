@@ -37,8 +37,7 @@ namespace 单机版扫雷
                     this.Controls.Add(b);
                     // The Point tag lets the click handler find the cell; CheckLable later
                     // replaces it with 0 to mark the cell as visited.
-                    Point p = new Point(i, j);
-                    b.Tag = p;
+                    b.Tag = new Point(i, j);
                     buttons[i, j] = b;
                 }
             }
