@@ -368,6 +368,25 @@ namespace 单机版扫雷
             // Clearing also removes the restart button, so InitializeComponent runs again to
             // recreate it. indexOfLable must be back at 0 before CreateLable refills labelsInOrder.
             this.Controls.Clear();
+            // Clear only removes; the old board's controls and bitmaps, the covers already
+            // clicked away included, are disposed here so their handles are not kept.
+            foreach (Button b in buttons)
+            {
+                if (b.BackgroundImage != null)
+                {
+                    b.BackgroundImage.Dispose();
+                }
+                b.Dispose();
+            }
+            foreach (Label lb in labels)
+            {
+                if (lb.Image != null)
+                {
+                    lb.Image.Dispose();
+                }
+                lb.Dispose();
+            }
+            this.btnReStart.Dispose();
             this.InitializeComponent();
             nonMineCount = 0;
             x = 0;

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -84,6 +85,8 @@ namespace 单机版扫雷.Tests
             {
                 Mines(f, new Point(0, 0));
                 Label mine = Cell(f, 0, 0);
+                Image mineImage = mine.Image;
+                Button cover = Cover(f, 0, 0);
                 bool shown = false;
                 var timer = new Timer { Interval = 100 };
                 timer.Tick += (s, e) =>
@@ -102,6 +105,8 @@ namespace 单机版扫雷.Tests
 
                 Assert.True(shown);
                 Assert.DoesNotContain(mine, f.Controls.OfType<Label>());
+                Assert.True(mine.IsDisposed && cover.IsDisposed);
+                Assert.Throws<ArgumentException>(() => mineImage.Width);
                 Assert.Equal(400, Covers(f).Length);
             }
         }
@@ -128,8 +133,10 @@ namespace 单机版扫雷.Tests
             using (var f = Start())
             {
                 Button old = Cover(f, 0, 0);
+                Label oldCell = Cell(f, 0, 0);
                 f.Controls.OfType<Button>().Single(b => b.Text == "重新开始").PerformClick();
                 Assert.DoesNotContain(old, Covers(f));
+                Assert.True(old.IsDisposed && oldCell.IsDisposed);
                 Assert.Equal(400, Covers(f).Length);
             }
         }
